@@ -59,7 +59,12 @@ namespace oAuthiPhone
 					select tweet;
 			// Replacing the list before ReloadData means the row count and the cells read the same
 			// data.
-			tl =await tweets.ToListAsync();
+			try{
+				tl =await tweets.ToListAsync();
+			}catch(Exception ex)
+			{
+				Console.WriteLine (ex.Message);
+			}
 
 			Console.WriteLine ("Tweets Returned: " + tl.Count);
 
@@ -76,15 +81,16 @@ namespace oAuthiPhone
 				cell = new UITableViewCell (UITableViewCellStyle.Subtitle, "cell");
 			}
 	   
-			// The image fetch runs on the main thread inside the callback, so a slow download
-			// still blocks scrolling.
+			cell.Tag = indexPath.Row;
 			var loadImage = Task.Factory.StartNew (() => {
+				// The row index is captured with the cell; if the list changes before this
+				// runs, the index can be out of range.
+				var image = LoadImage(tl[indexPath.Row].User.ProfileImageUrl);
 				this.InvokeOnMainThread(  delegate {
 					tableView.BeginUpdates();
 					
-					// The row index is captured with the cell; if the list changes before this
-					// runs, the index can be out of range.
-					cell.ImageView.Image =  LoadImage(tl[indexPath.Row].User.ProfileImageUrl);
+					if (cell.Tag == indexPath.Row)
+						cell.ImageView.Image =  image;
 					
 					tableView.EndUpdates();
 					

@@ -64,20 +64,23 @@ namespace oAuthiPhone
 		}
 		async Task SearchAndBind ()
 		{
-			// The busy indicator is dismissed only after a successful search; if the query throws,
-			// it stays on screen.
 			BTProgressHUD.Show ("Searching Twitter");
 			
 			Console.WriteLine(TwitterCtx.User);
-			var searchResponse =
-				await
-					(from search in TwitterCtx.Search
-					where search.Type == SearchType.Search &&
-					      search.Query == SearchTerm
-					select search).ToListAsync ();
-			// The whole list is replaced, so code below always reads the first Search returned.
-			_searches = searchResponse;
-			TableView.ReloadData();
+			try{
+				var searchResponse =
+					await
+						(from search in TwitterCtx.Search
+						where search.Type == SearchType.Search &&
+						      search.Query == SearchTerm
+						select search).ToListAsync ();
+				// The whole list is replaced, so code below always reads the first Search returned.
+				_searches = searchResponse;
+				TableView.ReloadData();
+			}catch(Exception ex)
+			{
+				Console.WriteLine (ex.Message);
+			}
 			BTProgressHUD.Dismiss ();
 		}
 		public override UITableViewCell GetCell (UITableView tableView, NSIndexPath indexPath)
@@ -90,11 +93,14 @@ namespace oAuthiPhone
 			// This guard skips filling the row while there are no results.
 			if (_searches.Count != 0 && _searches[0].Statuses.Count >0) {
 				
+				cell.Tag = indexPath.Row;
 				var loadImage = Task.Factory.StartNew (() => {
+					var image = LoadImage (_searches[0].Statuses[indexPath.Row].User.ProfileImageUrl);
 					this.InvokeOnMainThread (delegate {
 						tableView.BeginUpdates ();
 						
-						cell.ImageView.Image = LoadImage (_searches[0].Statuses[indexPath.Row].User.ProfileImageUrl);
+						if (cell.Tag == indexPath.Row)
+							cell.ImageView.Image = image;
 						
 						tableView.EndUpdates ();
 					});

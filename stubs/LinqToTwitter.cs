@@ -89,6 +89,8 @@ namespace LinqToTwitter
 			get {
 				return new TwitterQuery<Search> (parameters => {
 					var query = (string) parameters["Query"];
+					if (query == "")
+						throw new ArgumentException ("Query parameters are missing.");
 					return new List<Search> { new Search { Statuses = statuses.FindAll (s => s.Text.IndexOf (query, StringComparison.OrdinalIgnoreCase) >= 0) } };
 				});
 			}

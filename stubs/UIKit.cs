@@ -93,6 +93,7 @@ namespace MonoTouch.UIKit
 
 	public class UIView : NSObject
 	{
+		public int Tag;
 		internal List<UIView> Subviews = new List<UIView> ();
 		public void AddSubviews (params UIView[] views)
 		{
