@@ -15,7 +15,7 @@ namespace oAuthiPhone
 
 
 		Account loggedInAccount;
-		PinAuthorizer auth0;
+		PinAuthorizer auth;
 		TwitterContext TwitterCtx;
 
 		List<Search> _searches;
@@ -53,10 +53,10 @@ namespace oAuthiPhone
 				OAuthToken = loggedInAccount.Properties["oauth_token"],
 				OAuthTokenSecret = loggedInAccount.Properties["oauth_token_secret"]
 			};
-			auth0 = new PinAuthorizer {
+			auth = new PinAuthorizer {
 				CredentialStore = credentials,
 			};
-			TwitterCtx = new TwitterContext (auth0);
+			TwitterCtx = new TwitterContext (auth);
 
           // The context must be built before searching, since SearchAndBind reads TwitterCtx.
           await SearchAndBind();
