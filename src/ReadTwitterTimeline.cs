@@ -82,7 +82,7 @@ namespace oAuthiPhone
 			}
 	   
 			cell.Tag = indexPath.Row;
-			var loadImage = Task.Factory.StartNew (() => {
+			Task.Factory.StartNew (() => {
 				// The row index is captured with the cell; if the list changes before this
 				// runs, the index can be out of range.
 				var image = LoadImage(tl[indexPath.Row].User.ProfileImageUrl);

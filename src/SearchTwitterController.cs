@@ -94,7 +94,7 @@ namespace oAuthiPhone
 			if (_searches.Count != 0 && _searches[0].Statuses.Count >0) {
 				
 				cell.Tag = indexPath.Row;
-				var loadImage = Task.Factory.StartNew (() => {
+				Task.Factory.StartNew (() => {
 					var image = LoadImage (_searches[0].Statuses[indexPath.Row].User.ProfileImageUrl);
 					this.InvokeOnMainThread (delegate {
 						tableView.BeginUpdates ();
